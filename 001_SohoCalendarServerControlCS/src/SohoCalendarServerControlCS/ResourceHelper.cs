@@ -1,0 +1,28 @@
+using System;
+using System.Reflection;
+using System.IO;
+using System.Text;
+
+namespace Qualezo
+{
+	/// <summary>
+	/// Summary description for ResourceHelper.
+	/// </summary>
+	internal class ResourceHelper
+	{
+		public static string GetString(string path)
+		{
+			Assembly assymbly = typeof(ResourceHelper).Assembly;			
+			Stream stream = assymbly.GetManifestResourceStream(path);
+			if(stream==null)
+			{
+				throw new ApplicationException("Resource not found. Path=" + path);
+			}
+			StreamReader reader = new StreamReader(stream,Encoding.ASCII);
+			string outText = reader.ReadToEnd();
+			reader.Close();
+			stream.Close();
+			return outText;
+		}
+	}//end class
+}//end namespace
