@@ -27,6 +27,8 @@ function listBox(html, id) {
 
 test('a changed date is logged, an unchanged one is not, bad text is answered', async () => {
 	const first = await (await fetch(url)).text();
+	assert.strictEqual(first.split("src='sohocalendar/sohocalendar.js'").length, 2);
+	assert.match(first, /<link href='sohocalendar\/sohocalendar.css'/);
 	assert.match(first, /value="\d\d\.\d\d\.\d{4} \d\d:\d\d" name="SohoCalendar2"/);
 
 	const second = await post(first, { SohoCalendar1: '12/25/2026' });
