@@ -96,9 +96,14 @@ SohoCalendar.prototype.show = function(target, container)
 	this.container = container;
 	this.date = this.parse(target.value);
 	var self = this;
+	function source(e)
+	{
+		e = e || window.event;
+		return e.target || e.srcElement;
+	}
 	container.onclick = function(e)
 	{
-		var el = (e || window.event).target || (e || window.event).srcElement;
+		var el = source(e);
 		if (el.getAttribute('step'))
 			self.move(self.date.getFullYear(), self.date.getMonth() + parseInt(el.getAttribute('step'), 10));
 		else if (el.getAttribute('day'))
@@ -107,7 +112,7 @@ SohoCalendar.prototype.show = function(target, container)
 	container.onchange = function(e)
 	{
 		var lists = container.getElementsByTagName('select');
-		if (((e || window.event).target || (e || window.event).srcElement).tagName == 'SELECT')
+		if (source(e).tagName == 'SELECT')
 			self.move(parseInt(lists[1].value, 10), parseInt(lists[0].value, 10));
 	};
 	this.draw();
@@ -161,11 +166,13 @@ SohoCalendar.prototype.draw = function()
 	}
 	else
 	{
-		var buttons = [['imgprevy', -12, '&lt;&lt;'], ['imgprevm', -1, '&lt;'], ['imgnextm', 1, '&gt;'], ['imgnexty', 12, '&gt;&gt;']], cells = [];
+		var buttons = [['imgprevy', -12, '&lt;&lt;'], ['imgprevm', -1, '&lt;'], ['imgnextm', 1, '&gt;'], ['imgnexty', 12, '&gt;&gt;']], cells = [], span = 7;
 		for (i = 0; i < 4; i++)
 			if (this[buttons[i][0]])
+			{
 				cells[i] = '<td align="center"><img src="' + this.url(this[buttons[i][0]]) + '" step="' + buttons[i][1] + '" alt="' + buttons[i][2] + '" style="cursor:pointer"></td>';
-		var span = 7 - (cells.join('').split('<td').length - 1);
+				span--;
+			}
 		html += (cells[0] || '') + (cells[1] || '') + '<td colspan="' + span + '" align="center">' + this.monthnames[m] + ' ' + y + '</td>' + (cells[2] || '') + (cells[3] || '');
 	}
 	html += '</tr><tr>';
