@@ -110,7 +110,7 @@ namespace Qualezo
 				HandlePostBack();
 				return;
 			}
-			this.SelectedDate=DateTime.Now;
+			this.SelectedDate=_selectedDate;	//keep the date the page set, record it as rendered
 		}
 		#endregion
 		#region Handling PostBack (RaisePostDataChangedEvent)

@@ -103,6 +103,29 @@ namespace Qualezo.Tests
 		}//end function
 
 		[Fact]
+		public void FirstLoadKeepsTheDateThePageSet()
+		{
+			LoadedCalendar calendar = new LoadedCalendar();
+			calendar.ID = "cal";
+			calendar.TemplatePath = "calendar";
+			calendar.Page = new Page();
+			calendar.SelectedDate = new DateTime(2021, 3, 4);
+			calendar.Load();
+			Assert.Equal(new DateTime(2021, 3, 4), calendar.SelectedDate);
+		}//end function
+
+		/// <summary>
+		/// Runs the control's load as its page does.
+		/// </summary>
+		private class LoadedCalendar : SohoCalendar
+		{
+			public void Load()
+			{
+				OnLoad(EventArgs.Empty);
+			}//end function
+		}//end class
+
+		[Fact]
 		public void UnlicensedControlShowsTheLink()
 		{
 			Assert.Contains("<a href='http://Qualezo.com'", Render(NewCalendar()));
