@@ -12,8 +12,8 @@ namespace Qualezo
 	{
 		public static string GetString(string path)
 		{
-			Assembly assymbly = typeof(ResourceHelper).Assembly;			
-			Stream stream = assymbly.GetManifestResourceStream(path);
+			Assembly assembly = typeof(ResourceHelper).Assembly;			
+			Stream stream = assembly.GetManifestResourceStream(path);
 			if(stream==null)
 			{
 				throw new ApplicationException("Resource not found. Path=" + path);
